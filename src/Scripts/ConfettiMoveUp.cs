@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class ConfettiMoveUp : MonoBehaviour
+{
+    public float verticalMoveSpeed;
+
+    void Update()
+    {
+        transform.position += verticalMoveSpeed * Time.deltaTime * Vector3.up;
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class DontDestroyThis : MonoBehaviour
+{
+    void Start()
+    {
+        DontDestroyOnLoad(this.gameObject);
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class Maze : MonoBehaviour {
+
+	public GameObject fixedCamPos;
+	public bool bonusStage;
+
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class Maze_BlockContainer : MonoBehaviour {
+
+	public GameObject[] blocksContained;
+}

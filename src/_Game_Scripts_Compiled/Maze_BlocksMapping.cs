@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class Maze_BlocksMapping : MonoBehaviour {
+
+	public GameObject[] blockIds;
+
+}
