@@ -92,7 +92,7 @@ public static class Scene {
         ball.shieldEffect_Smoke = Obj("ShieldSmoke", head, null, false);
         ball.particleSweat = Obj("Sweat", head, null, false);
         ball.pelletsNeededToGainBodypart = 3;
-        GameObject feedback = Obj("ScoreFeedback", null, null, false);
+        GameObject feedback = Obj("ScoreFeedback");
         GameObject feedbackText = Obj("ScoreFeedbackText", feedback);
         feedbackText.AddComponent<SuperTextMesh>();
         TextAnim textAnim = feedbackText.AddComponent<TextAnim>();

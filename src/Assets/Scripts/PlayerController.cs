@@ -272,7 +272,8 @@ public class PlayerController : MonoBehaviour
     public void RestoreSnakeAtPreviousState()
     {
         int i = track.Count - 1;
-        while (i > 0 && trackTimes[i] > Time.time - rewindSeconds)
+        float rewindTo = trackTimes[i] - rewindSeconds;
+        while (i > 0 && trackTimes[i] > rewindTo)
         {
             i--;
         }
@@ -288,6 +289,7 @@ public class PlayerController : MonoBehaviour
         }
         head.transform.position = track[i];
         lastSwipe = Vector3.zero;
+        isMoving = false;
         UpdateBody();
         Debug.Log("PLAYER CONTROLLER >> Snake restored at " + track[i]);
 
