@@ -15,6 +15,7 @@ public static class VoodooSauce {
     // what the stand-in answers: no cohort unless a test sets one; a rewarded video is there
     public static string playerCohort;
     public static bool rewardedVideoAvailable = true;
+    public static int interstitialsShown;
     public static IPurchaseDelegate purchaseDelegate { get; private set; }
 
     static void Say(string what) { Debug.Log("VOODOO SAUCE >> " + what); }
@@ -36,6 +37,7 @@ public static class VoodooSauce {
     }
 
     public static void ShowInterstitial(Action onClosed, bool ignoreConditions) {
+        interstitialsShown++;
         Say("interstitial shown");
         onClosed();
     }

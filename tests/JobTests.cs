@@ -102,3 +102,122 @@ public class JobTests : GameTest {
         Assert.True(coin == null && diamond == null);
     }
 }
+
+public class MenuJobTests : GameTest {
+    [Fact]
+    public void SkinShop() {
+        Start();
+        Do("press SkinShop Click_OpenSkinShop");
+        Assert.True(Obj("SkinShopCamera").GetComponent<Camera>().enabled && !Game.cam.enabled);
+        Assert.Null(Obj("MainCanvas"));
+        Assert.False(Find<PlayerController>().enabled);
+        Assert.Contains("SkinCounterText: SKINS 1/4", Screen);
+        Do("press SkinShop ClickSkinButton 1");
+        Assert.Contains("PopupPriceText: 5", Screen);
+        Assert.False(Obj("BuySkinButton").GetComponent<UnityEngine.UI.Button>().interactable);
+        Do("press SkinShop ClickClosePopupButton", "press GameManager IncreaseCoins 7", "press SkinShop ClickSkinButton 1");
+        Assert.True(Obj("BuySkinButton").GetComponent<UnityEngine.UI.Button>().interactable);
+        Do("press SkinShop ClickUnlockSkin");
+        Assert.Contains("ShopCoinsText: 2", Screen);
+        Assert.Contains("SkinButton2Text: NEW!", Screen);
+        Assert.Contains("SKINS 2/4", Screen);
+        Assert.Equal("Playerball", Obj("Skin2").transform.parent.name);
+        Assert.True(File.Exists(Path.Combine(dataDir, "playerInfo.dat")));
+        Do("press SkinShop ClickSkinButton 3");
+        Assert.Contains("PopupGoalText: Get Crown for Lv.2 speedrun", Screen);
+        Do("press SkinShop ClickClosePopupButton", "press SkinShop ClickSkinButton 0");
+        Assert.Equal(0, GameManager.currentSkinIndex);
+        Do("press SkinShop Click_CloseSkinShop");
+        Assert.True(Game.cam.enabled && Find<PlayerController>().enabled);
+        Do("press GameManager IncreaseCoins 98", "press SkinShop Click_CloseSkinShop", "press GameManager Restart", "wait 0.1");
+        Assert.NotNull(Obj("SkinShopRedDot"));
+    }
+
+    [Fact]
+    public void Settings() {
+        Start();
+        Do("press SettingsMenu ClickOpenSettings");
+        Assert.True(Obj("SettingsCamera").GetComponent<Camera>().enabled && !Game.cam.enabled);
+        Assert.False(Find<PlayerController>().enabled);
+        Do("press SettingsMenu Click_HapticsButton");
+        Assert.True(GameManager.hapticsDisabled);
+        Assert.Equal("HapticsOff", Obj("HapticsButton").GetComponent<UnityEngine.UI.Image>().sprite.name);
+        Do("press SettingsMenu ClickCloseSettings");
+        Assert.True(File.Exists(Path.Combine(dataDir, "playerInfo.dat")));
+        Assert.True(Game.cam.enabled && Find<PlayerController>().enabled);
+        for (int i = 0; i < 10; i++) Do("press SettingsMenu ClickCheatButton");
+        Assert.Null(Obj("CheatMenu"));
+        Do("press SettingsMenu ClickCheatButton");
+        Assert.NotNull(Obj("CheatMenu"));
+    }
+
+    [Fact]
+    public void Cheats() {
+        Start();
+        Do("press GameManager CheatUnlockLevel 5");
+        Assert.Contains("LevelText: LEVEL 6", Screen);
+        Do("press GameManager CheatUnlockLevel -10");
+        Assert.Contains("LevelText: LEVEL 1", Screen);
+        Do("press GameManager ClickCheat_HidePlayerCharacter");
+        Assert.False(GameObject.FindWithTag("Player").GetComponent<MeshRenderer>().enabled);
+        Assert.NotNull(Obj("HiddenPlayerRefPoint"));
+        Do("press GameManager Cheat_HideTopUI false");
+        Assert.DoesNotContain("ScoreText", Screen);
+        Do("press GameManager Cheat_SlowMotion -0.5");
+        Assert.Equal(0.5f, Time.timeScale);
+        Do("press GameManager Cheat_SlowMotion_Reset", "press GameManager Cheat_UnlockAllSkins", "wait 0.1");
+        Assert.Contains("SKINS 4/4", Screen);
+        Do("press GameManager Cheat_RelockAllSkins", "wait 0.1");
+        Assert.Contains("SKINS 1/4", Screen);
+        Do("press GameManager Cheat_EraseProfile", "wait 0.1");
+        Assert.False(File.Exists(Path.Combine(dataDir, "playerInfo.dat")));
+        Do("wait 0.5", "press GameManager CheatClearCurrentLevel");
+        Assert.Equal(1, GameManager.currentLevel);
+    }
+
+    [Fact]
+    public void CameraCheatsAndSnakeTypeComeBackAfterAReload() {
+        Start();
+        CamMover camMover = Find<CamMover>();
+        Do("press GameManager Cheat_CamFixed", "press GameManager Cheat_MoveCamL");
+        Assert.True(camMover.GetFixedCam());
+        Assert.Equal(MazeBuilder.camRefPos + Vector3.left * 2, camMover.transform.position);
+        Do("press GameManager Cheat_ChangeZoomForFIxedCam 5");
+        Assert.Equal(65, Game.cam.fieldOfView);
+        Do("press GameManager Cheat_CamFollowPlayer");
+        Assert.True(camMover.GetFollowPlayerOnX() && !camMover.GetFixedCam());
+        Do("press GameManager CheatChangeZoom 10", "press GameManager Cheat_SetSnakeColorType Striped");
+        Do("press GameManager CreateCheatSettings", "press GameManager CheatConfirmLevel", "wait 0.1");
+        Assert.Equal("Striped", Find<PlayerController>().GetSnakeColorType());
+        Assert.Equal(70, Find<CamMover>().GetDefaultFov());
+        Assert.Contains("ScoreText", Screen);
+    }
+
+    [Fact]
+    public void ProgressIsKept() {
+        Start();
+        Do("press GameManager IncreaseCoins 12", "press GameManager UpdateScore 150", "press SettingsMenu Click_HapticsButton");
+        GameManager.skinStates[2] = "new";
+        GameManager.currentSkinIndex = 2;
+        Do("press GameManager CheatConfirmLevel", "wait 0.1");
+        Assert.Contains("CoinsText: 12", Screen);
+        Assert.Contains("HighScoreText: 150", Screen);
+        Assert.True(GameManager.hapticsDisabled);
+        Assert.Equal("new", GameManager.skinStates[2]);
+        Assert.Equal("Playerball", Obj("Skin3").transform.parent.name);
+        using (FileStream f = File.Create(Path.Combine(dataDir, "playerInfo.dat")))
+            new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Serialize(f, new System.Collections.ArrayList { 1 });
+        Assert.Throws<System.Runtime.Serialization.SerializationException>(() => Game.Load());
+    }
+
+    [Fact]
+    public void Keys() {
+        Start();
+        Do("key P");
+        Assert.Equal(0, Time.timeScale);
+        Do("key P", "key S");
+        Assert.Equal(0.1f, Time.timeScale);
+        Do("key S");
+        Assert.Equal(1, Time.timeScale);
+    }
+}
