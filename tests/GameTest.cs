@@ -12,6 +12,12 @@ public abstract class GameTest : IDisposable {
     protected GameTest() {
         Directory.CreateDirectory(dataDir);
         Application.persistentDataPath = dataDir;
+        Fresh();
+    }
+
+    // a new run of the game, with no save file
+    protected void Fresh() {
+        foreach (string file in Directory.GetFiles(dataDir)) File.Delete(file);
         GameManager.skinStates = null;
         GameManager.hapticsDisabled = false;
         VoodooSauce.playerCohort = null;

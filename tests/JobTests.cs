@@ -24,6 +24,7 @@ public class JobTests : GameTest {
         Do("wait 1");
         Assert.Equal(new Vector3(0, 0.5f, 0), Head);
         Do("swipe right", "wait 1");
+        Assert.DoesNotContain("SWIPE TO START", Screen);
         Assert.True(Head.x > 8 && Head.z == 0);
         Do("wait 1");
         Assert.True(Head.x == 14 && Head.z > 2, "turned at the corner by itself");
@@ -60,7 +61,7 @@ public class JobTests : GameTest {
         Start(1);
         RunIntoBody();
         Assert.Contains("OuchText", Screen);
-        Assert.True(Obj("RevivePanel").activeSelf);
+        Assert.True(Obj("ReviveCountdown").GetComponent<UnityEngine.UI.Image>().fillAmount < 1);
         Vector3 crashedAt = Head;
         Do("press GameManager ClickReviveButton", "wait 0.5");
         Assert.Contains("RespawnCDText: REWINDED!", Screen);
@@ -86,6 +87,9 @@ public class JobTests : GameTest {
         Find<Playerball>().KillEnemy(Obj("Pillar1"));
         Find<Playerball>().KillEnemy(Obj("Pillar1"));
         Assert.Equal(score + 25 + 50, GameManager.score);
+        Assert.NotNull(Obj("ScoreFeedback(Clone)"));
+        Do("wait 1.1");
+        Assert.Null(Obj("ScoreFeedback(Clone)"));
     }
 
     [Fact]
@@ -156,7 +160,9 @@ public class MenuJobTests : GameTest {
         Start();
         Do("press GameManager CheatUnlockLevel 5");
         Assert.Contains("LevelText: LEVEL 6", Screen);
-        Do("press GameManager CheatUnlockLevel -10");
+        Do("press GameManager CheatUnlockLevel 2000");
+        Assert.Contains("LevelText: LEVEL 1001", Screen);
+        Do("press GameManager CheatUnlockLevel -2000");
         Assert.Contains("LevelText: LEVEL 1", Screen);
         Do("press GameManager ClickCheat_HidePlayerCharacter");
         Assert.False(GameObject.FindWithTag("Player").GetComponent<MeshRenderer>().enabled);
@@ -219,5 +225,97 @@ public class MenuJobTests : GameTest {
         Assert.Equal(0.1f, Time.timeScale);
         Do("key S");
         Assert.Equal(1, Time.timeScale);
+    }
+}
+
+public class WorldJobTests : GameTest {
+    [Fact]
+    public void ABCohorts() {
+        foreach (string cohort in new[] { "IncreaseSnakeSpeed", "FixedCam", "StrongerHaptics", "MoreLevelPatterns", "IncludeSpecialLevels", null }) {
+            Fresh();
+            VoodooSauce.playerCohort = cohort;
+            Start(1);
+            Assert.Equal(cohort == "IncreaseSnakeSpeed" ? 25 : 10, Game.playerMoveSpeedDefault);
+            Assert.Equal(cohort == "FixedCam", Find<CamMover>().GetFixedCam());
+            Assert.Equal(cohort == "StrongerHaptics", GameManager.usingStrongHaptics);
+            Assert.Equal(cohort == "MoreLevelPatterns", GameManager.moreLevelPatterns);
+            Assert.Equal(cohort == "IncludeSpecialLevels", Screen.Contains("BONUS STAGE"));
+        }
+    }
+
+    [Fact]
+    public void CameraAndEffects() {
+        Start();
+        CamMover camMover = Find<CamMover>();
+        float sparklesZ = Obj("Sparkles").transform.position.z;
+        Assert.True(Obj("WowFeedback").GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("Wow"));
+        Do("press GameManager ClickCheat_ToggleFingerTracker", "tap", "swipe right", "wait 2.5");
+        Assert.NotEqual(Vector3.zero, Obj("FingerTracker").transform.position);
+        Assert.Equal(70, camMover.GetDefaultFov());
+        Assert.True(Game.cam.fieldOfView > 60);
+        Assert.Equal(Head, Obj("IntroTrail").transform.position);
+        Assert.Equal(Head, Obj("ShadowProjector").transform.position);
+        Assert.True(Obj("Sparkles").transform.position.z > sparklesZ + 50);
+        Do("wait 8");
+        Assert.False(camMover.enabled);
+        Assert.True(Game.cam.fieldOfView > 70 && Game.camDummy.transform.eulerAngles.y != 0);
+        float rainY = Obj("ConfettiRain(Clone)").transform.position.y;
+        Do("press GameManager TapToContinue", "wait 0.3");
+        Assert.True(Obj("ConfettiRain(Clone)").transform.position.y > rainY);
+        Assert.True(Game.sleekSettingsObj.colorize.a > 0);
+    }
+
+    [Fact]
+    public void LevelPieces() {
+        Start();
+        Assert.True(Obj("ObstaclesA") == null ^ Obj("ObstaclesB") == null);
+        Assert.NotNull(Obj("EasyPiece"));
+        Assert.Null(Obj("NormalPiece"));
+        float treeX = Obj("Tree").transform.position.x;
+        Assert.True(treeX >= -22 && treeX <= -18 && Mathf.Abs(treeX + 20) >= 0.1f);
+        Assert.Contains(Obj("Rock").transform.localPosition.x, new[] { 20f, 22f });
+        Assert.Equal(new Vector3(-20, 0, -4), Obj("Bush").transform.position);
+        Assert.Null(Obj("BushPlaceHolder"));
+        Fresh();
+        Start(4);
+        Assert.NotNull(Obj("NormalPiece"));
+        Assert.Null(Obj("EasyPiece"));
+        GameObject ground = new GameObject("Ground");
+        GameObject water = new GameObject("Water");
+        water.transform.SetParent(ground.transform);
+        water.layer = LayerMask.NameToLayer("Water");
+        MeshRenderer waterRend = water.AddComponent<MeshRenderer>();
+        ground.AddComponent<MeshRenderer>();
+        Find<Assets.Scripts.Water.WaterPropertyBlockSetter>().SetWaterRenderers(ground);
+        MaterialPropertyBlock block = new MaterialPropertyBlock();
+        waterRend.GetPropertyBlock(block);
+        Assert.Equal(1, block.GetFloat("_WaterIndex"));
+        Assert.Equal(2, Assets.Scripts.Water.WaterPropertyBlockSetter.indexOfWaterRenderersAdded);
+    }
+
+    [Fact]
+    public void KeptObjectsAndHelpers() {
+        Start();
+        GameObject timer = Find<TimerForAds>().gameObject, kept = Find<DontDestroyThis>().gameObject;
+        Do("press GameManager Restart", "wait 0.1");
+        Assert.Same(timer, Find<TimerForAds>().gameObject);
+        Assert.Same(kept, Find<DontDestroyThis>().gameObject);
+        Assert.NotNull(Find<Revisitor>());
+        TimerForAds.StartPlaying();
+        Do("wait 2");
+        TimerForAds.StopPlaying();
+        Assert.InRange(TimerForAds.timeSinceLastAd, 1.95f, 2.05f);
+        Assert.Equal(1, TimerForAds.gamesPlayedInThisSession);
+        Do("press GameManager Click_QuitRevisitButton", "wait 0.1");
+        Assert.Null(Find<Revisitor>());
+        Assert.IsType<MyPurchaseDelegate>(VoodooSauce.purchaseDelegate);
+        Assert.Equal("1:15.25", TimeFormatter.ConvertTimeToStringFull(75.25f));
+        Assert.Equal("1:15", TimeFormatter.ConvertTimeToStringLight(75.25f));
+        Find<DecorationsPlacer>().PlaceDecoration("Island", new Vector3(1, 2, 3));
+        Assert.Equal(new Vector3(1, 2, 3), Obj("Island").transform.position);
+        PillarPlacer pillars = Find<PillarPlacer>();
+        foreach (float x in new[] { 1f, 2, 3 }) pillars.AddPillarAtPos(new Vector3(x, 0, 0));
+        Assert.Equal(1, Obj("Pillar1").transform.position.x);
+        Assert.Equal(3, Obj("Pillar2").transform.position.x);
     }
 }
