@@ -158,7 +158,7 @@ public static class Scene {
         placer.pelletParent = Obj("Pellets").transform;
 
         GameStarter starter = Obj("GameStarter", null, null, false).AddComponent<GameStarter>();
-        Box<BoxCollider>(starter.gameObject, new Vector3(2, 2, 2), true);
+        Box<BoxCollider>(starter.gameObject, new Vector3(1, 0.5f, 1), true);
         starter.gameManager = gm;
 
         // colours
