@@ -48,7 +48,6 @@ public static class Program {
     static void Press(string component, string method, string argument) {
         foreach (Component c in UnityEngine.Object.FindObjectsOfType<Component>()) {
             if (c.GetType().Name != component) continue;
-            if (c is Behaviour && !((Behaviour)c).isActiveAndEnabled && !(c is MonoBehaviour)) continue;
             MethodInfo m = c.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public);
             ParameterInfo[] ps = m.GetParameters();
             object[] args = ps.Length == 0 ? new object[0] : new[] { Argument(ps[0].ParameterType, argument) };

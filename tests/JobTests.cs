@@ -49,6 +49,8 @@ public class JobTests : GameTest {
         Assert.Contains("LevelCompletedText: STAGE 1 COMPLETED!", Screen);
         Assert.Contains("TapToContinueText", Screen);
         Assert.True(Obj("EndCinematic").activeSelf);
+        Assert.Null(Obj("Checkpoint"));
+        Assert.Null(GameObject.FindWithTag("PlayerTail"));
         Assert.True(File.Exists(Path.Combine(dataDir, "playerInfo.dat")));
         Do("press GameManager TapToContinue", "wait 1");
         Assert.Contains("LevelText: LEVEL 2", Screen);
@@ -166,7 +168,7 @@ public class MenuJobTests : GameTest {
         Assert.Contains("LevelText: LEVEL 1", Screen);
         Do("press GameManager ClickCheat_HidePlayerCharacter");
         Assert.False(GameObject.FindWithTag("Player").GetComponent<MeshRenderer>().enabled);
-        Assert.NotNull(Obj("HiddenPlayerRefPoint"));
+        Assert.Equal(Head, Obj("HiddenPlayerRefPoint").transform.position);
         Do("press GameManager Cheat_HideTopUI false");
         Assert.DoesNotContain("ScoreText", Screen);
         Do("press GameManager Cheat_SlowMotion -0.5");
@@ -193,9 +195,11 @@ public class MenuJobTests : GameTest {
         Do("press GameManager Cheat_CamFollowPlayer");
         Assert.True(camMover.GetFollowPlayerOnX() && !camMover.GetFixedCam());
         Do("press GameManager CheatChangeZoom 10", "press GameManager Cheat_SetSnakeColorType Striped");
+        camMover.SetCamParentRot(Quaternion.Euler(0, 30, 0));
         Do("press GameManager CreateCheatSettings", "press GameManager CheatConfirmLevel", "wait 0.1");
         Assert.Equal("Striped", Find<PlayerController>().GetSnakeColorType());
         Assert.Equal(70, Find<CamMover>().GetDefaultFov());
+        Assert.Equal(30, Obj("Sign").transform.eulerAngles.y, 3);
         Assert.Contains("ScoreText", Screen);
     }
 

@@ -52,8 +52,8 @@ public class PlayerController : MonoBehaviour
         {
             currentSpeed = Mathf.MoveTowards(currentSpeed, moveSpeed, swipeSpeedBoost * Time.deltaTime);
             Move(currentSpeed * Time.deltaTime);
+            UpdateBody();
         }
-        UpdateBody();
     }
 
     // STEERING
