@@ -71,9 +71,16 @@ public static class Program {
     public static string Screen() {
         string shown = "";
         foreach (Text t in UnityEngine.Object.FindObjectsOfType<Text>())
-            if (t.isActiveAndEnabled && t.text != "") shown += t.name + ": " + t.text.Replace("\n", " ") + "\n";
+            if (t.isActiveAndEnabled && t.text != "" && Drawn(t.transform)) shown += t.name + ": " + t.text.Replace("\n", " ") + "\n";
         GameObject head = GameObject.FindWithTag("Player");
         if (head != null) shown += "Snake head: " + head.transform.position + "\n";
         return shown;
+    }
+
+    // a disabled canvas draws nothing of what it holds
+    static bool Drawn(Transform t) {
+        for (; t != null; t = t.parent)
+            if (t.GetComponent<Canvas>() != null && !t.GetComponent<Canvas>().enabled) return false;
+        return true;
     }
 }

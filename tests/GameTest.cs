@@ -41,6 +41,7 @@ public abstract class GameTest : IDisposable {
     protected static string Screen { get { return Program.Screen(); } }
     protected static T Find<T>() where T : UnityEngine.Object { return UnityEngine.Object.FindObjectOfType<T>(); }
     protected static GameObject Obj(string name) { return GameObject.Find(name); }
+    protected static string TextOf(string name) { return Obj(name).GetComponent<UnityEngine.UI.Text>().text; }
     protected static GameManager Game { get { return Find<GameManager>(); } }
     protected static Vector3 Head { get { return GameObject.FindWithTag("Player").transform.position; } }
 

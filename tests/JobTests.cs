@@ -101,7 +101,7 @@ public class JobTests : GameTest {
         Diamond diamond = Find<Diamond>();
         Do("swipe right", "wait 5");
         Assert.Contains("CoinsText: 1", Screen);
-        Assert.Contains("ShopCoinsText: 1", Screen);
+        Assert.Equal("1", TextOf("ShopCoinsText"));
         Assert.True(coin.animator.GetCurrentAnimatorStateInfo(0).IsName("PickUp"));
         Assert.True(diamond.animator.GetCurrentAnimatorStateInfo(0).IsName("PickUp"));
         Do("wait 2");
@@ -174,9 +174,9 @@ public class MenuJobTests : GameTest {
         Do("press GameManager Cheat_SlowMotion -0.5");
         Assert.Equal(0.5f, Time.timeScale);
         Do("press GameManager Cheat_SlowMotion_Reset", "press GameManager Cheat_UnlockAllSkins", "wait 0.1");
-        Assert.Contains("SKINS 4/4", Screen);
+        Assert.Equal("SKINS 4/4", TextOf("SkinCounterText"));
         Do("press GameManager Cheat_RelockAllSkins", "wait 0.1");
-        Assert.Contains("SKINS 1/4", Screen);
+        Assert.Equal("SKINS 1/4", TextOf("SkinCounterText"));
         Do("press GameManager Cheat_EraseProfile", "wait 0.1");
         Assert.False(File.Exists(Path.Combine(dataDir, "playerInfo.dat")));
         Do("wait 0.5", "press GameManager CheatClearCurrentLevel");
