@@ -281,6 +281,7 @@ public static class Scene {
 
         // cheats
         gm.cheatsToDisplay = Obj("CheatMenu", canvas, null, false);
+        Label("CheatMenuText", gm.cheatsToDisplay, "CHEATS");
         gm.cheatBGPlate = Obj("CheatBGPlate", null, null, false);
         gm.cheatFingerTracker = Obj("FingerTracker", null, null, false);
         Mesh(gm.cheatFingerTracker, new Material());
@@ -299,6 +300,7 @@ public static class Scene {
         settings.settingsCam = settingsCam;
         settings.mainCanvas = canvas;
         settings.settingsCanvas = Obj("SettingsCanvas").AddComponent<Canvas>();
+        Label("SettingsText", settings.settingsCanvas.gameObject, "SETTINGS");
         settings.privacyButton = Obj("PrivacyButton", settings.settingsCanvas.gameObject).AddComponent<Button>();
         settings.hapticsButton = Obj("HapticsButton", settings.settingsCanvas.gameObject).AddComponent<Button>();
         settings.hapticsButton.gameObject.AddComponent<Image>();

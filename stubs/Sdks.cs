@@ -12,8 +12,8 @@ public interface IPurchaseDelegate {
 }
 
 public static class VoodooSauce {
-    // what the stand-in answers: no cohort unless a test sets one; a rewarded video is there
-    public static string playerCohort;
+    // what the stand-in answers: no cohort unless a test, or the setting VOODOO_COHORT, sets one; a rewarded video is there
+    public static string playerCohort = Environment.GetEnvironmentVariable("VOODOO_COHORT");
     public static bool rewardedVideoAvailable = true;
     public static int interstitialsShown;
     public static IPurchaseDelegate purchaseDelegate { get; private set; }
