@@ -153,7 +153,6 @@ namespace UnityEngine {
 
         public void SetPropertyBlock(MaterialPropertyBlock properties) { block = properties; }
         public void GetPropertyBlock(MaterialPropertyBlock dest) { if (block != null) dest.CopyFrom(block); }
-        public bool HasPropertyBlock() { return block != null; }
 
         internal override Component CloneComponent(GameObject owner) {
             Renderer r = (Renderer)base.CloneComponent(owner);
@@ -174,7 +173,6 @@ namespace UnityEngine {
         public bool isPlaying { get; private set; }
         internal float rate = 10;
         public void Play() { isPlaying = true; }
-        public void Stop() { isPlaying = false; }
         public EmissionModule emission { get { return new EmissionModule(this); } }
 
         public struct EmissionModule {

@@ -252,20 +252,16 @@ namespace UnityEngine {
     public static class Time {
         public static float time { get; private set; }
         public static float deltaTime { get; private set; }
-        public static float unscaledDeltaTime { get; private set; }
         public static float realtimeSinceStartup { get; private set; }
-        public static int frameCount { get; private set; }
         public static float timeScale { get; set; } = 1;
 
         internal static void Advance(float frame) {
-            unscaledDeltaTime = frame;
             deltaTime = frame * timeScale;
             time += deltaTime;
             realtimeSinceStartup += frame;
-            frameCount++;
         }
 
-        internal static void Restart() { time = deltaTime = realtimeSinceStartup = 0; frameCount = 0; timeScale = 1; }
+        internal static void Restart() { time = deltaTime = realtimeSinceStartup = 0; timeScale = 1; }
     }
 
     public enum KeyCode {
@@ -283,7 +279,6 @@ namespace UnityEngine {
         public static void SetMouse(Vector3 position, bool held) { mousePosition = position; mouseHeld = held; }
 
         public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key); }
-        public static bool GetMouseButton(int button) { return button == 0 && mouseHeld; }
         public static bool GetMouseButtonDown(int button) { return button == 0 && mouseHeld && !mouseHeldBefore; }
         public static bool GetMouseButtonUp(int button) { return button == 0 && !mouseHeld && mouseHeldBefore; }
 

@@ -14,7 +14,6 @@ namespace UnityEngine {
     public struct Vector3 {
         public float x, y, z;
         public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
-        public Vector3(float x, float y) { this.x = x; this.y = y; z = 0; }
 
         public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
         public static Vector3 one { get { return new Vector3(1, 1, 1); } }
@@ -198,7 +197,6 @@ namespace UnityEngine {
     public struct Bounds {
         public Vector3 min, max;
         public Bounds(Vector3 center, Vector3 size) { min = center - size / 2; max = center + size / 2; }
-        public Vector3 center { get { return (min + max) / 2; } }
         public bool Intersects(Bounds o) {
             return min.x < o.max.x && max.x > o.min.x && min.y < o.max.y && max.y > o.min.y && min.z < o.max.z && max.z > o.min.z;
         }

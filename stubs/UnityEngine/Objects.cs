@@ -268,10 +268,6 @@ namespace UnityEngine {
         }
 
         public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
-
-        public void StopAllCoroutines() {
-            foreach (Coroutine c in Host.coroutines) if (c.owner == this) c.done = true;
-        }
     }
 
     public sealed class Coroutine {
@@ -350,8 +346,6 @@ namespace UnityEngine {
             if (relativeTo == Space.Self) localRotation = localRotation * Quaternion.Euler(eulers);
             else rotation = Quaternion.Euler(eulers) * rotation;
         }
-
-        public void LookAt(Vector3 worldPosition) { rotation = Quaternion.LookRotation(worldPosition - position); }
     }
 
     public class RectTransform : Transform { }
