@@ -55,12 +55,12 @@ namespace UnityEngine {
             foreach (MonoBehaviour b in Live())
                 if (b.awoken && !b.started && b.isActiveAndEnabled) { b.started = true; Call(b, "Start"); }
             if (Time.timeScale > 0) {
-                foreach (MonoBehaviour b in Live()) if (b.started && b.isActiveAndEnabled) Call(b, "FixedUpdate");
+                CallAll("FixedUpdate");
                 Physics.Step();
             }
-            foreach (MonoBehaviour b in Live()) if (b.started && b.isActiveAndEnabled) Call(b, "Update");
+            CallAll("Update");
             RunCoroutines(false);
-            foreach (MonoBehaviour b in Live()) if (b.started && b.isActiveAndEnabled) Call(b, "LateUpdate");
+            CallAll("LateUpdate");
             RunCoroutines(true);
             foreach (Object o in pendingDestroy.ToArray()) DestroyNow(o);
             pendingDestroy.Clear();
@@ -75,6 +75,11 @@ namespace UnityEngine {
 
         public static void Run(float seconds) {
             for (float t = 0; t < seconds - FrameTime / 2; t += FrameTime) Frame();
+        }
+
+        // a message to every started, active and enabled script
+        static void CallAll(string message) {
+            foreach (MonoBehaviour b in Live()) if (b.started && b.isActiveAndEnabled) Call(b, message);
         }
 
         static List<MonoBehaviour> Live() {
