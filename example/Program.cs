@@ -44,11 +44,20 @@ public static class Program {
         Touch(Center + step * 3, 0);
     }
 
-    // a UI button's click: the public method of that name on the scene's active component of that class
+    // a UI button's click: the public method of that name on the scene's active component of that class,
+    // handled after the new scripts' Start, as in a frame; refused while the button that carries it can't be pressed
     static void Press(string component, string method, string argument) {
+        Host.StartScripts();
+        Button button;
+        if (Scene.buttons.TryGetValue(component + " " + method, out button)
+            && !(button.gameObject.activeInHierarchy && button.interactable && Drawn(button.transform))) {
+            Console.WriteLine("press refused: " + button.name + " is hidden or greyed out");
+            return;
+        }
         foreach (Component c in UnityEngine.Object.FindObjectsOfType<Component>()) {
             if (c.GetType().Name != component) continue;
             MethodInfo m = c.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public);
+            if (m == null) { Console.WriteLine("no public method " + method + " on " + component); return; }
             ParameterInfo[] ps = m.GetParameters();
             object[] args = ps.Length == 0 ? new object[0] : new[] { Argument(ps[0].ParameterType, argument) };
             m.Invoke(c, args);

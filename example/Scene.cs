@@ -1,5 +1,6 @@
 // The start's scene: what Unity's scene files would hold, built in code (art is blank).
 // Scene 0 holds the objects kept over every load; scene 1 is the game.
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using SleekRender;
@@ -7,6 +8,8 @@ using Assets.Scripts.Water;
 
 public static class Scene {
     static GameObject prefabs; // inactive root: the templates Instantiate copies, as prefabs would be
+    // the presses that a button of the game carries ("Component Method"): a finger presses them only through it
+    public static readonly Dictionary<string, Button> buttons = new Dictionary<string, Button>();
 
     public static void Start() {
         Host.RegisterScene(0, BuildKeptObjects);
@@ -39,6 +42,12 @@ public static class Scene {
         return t;
     }
 
+    static Button Carries(GameObject go, params string[] presses) {
+        Button button = go.AddComponent<Button>();
+        foreach (string press in presses) buttons[press] = button;
+        return button;
+    }
+
     static Image Picture(string name, GameObject parent) { return Obj(name, parent).AddComponent<Image>(); }
     static ParticleSystem Particles(string name, GameObject parent = null) { return Obj(name, parent).AddComponent<ParticleSystem>(); }
     static MeshRenderer Mesh(GameObject go, Material mat) { MeshRenderer r = go.AddComponent<MeshRenderer>(); r.sharedMaterial = mat; return r; }
@@ -51,6 +60,7 @@ public static class Scene {
     }
 
     static void BuildGame() {
+        buttons.Clear();
         prefabs = Obj("Prefabs", null, null, false);
         Material pelletMat = new Material { name = "Pellets" }, bodyMat = new Material { name = "BodyParts" };
         Material pathMat = new Material { name = "Path" }, waypointMat = new Material { name = "Waypoints" };
@@ -197,9 +207,11 @@ public static class Scene {
         gm.levelUI_NxtLv_Text = Label("NextLevelText", gm.levelUI_progressDots);
         gm.subLevel_Icons = new Image[] { Picture("SubLevel1", gm.levelUI_progressDots), Picture("SubLevel2", gm.levelUI_progressDots), Picture("SubLevel3", gm.levelUI_progressDots) };
         gm.quickRestartButton = Obj("QuickRestartButton", canvas);
+        Carries(gm.quickRestartButton, "GameManager QuickRestart");
         gm.endLevelRestartButton = Obj("EndLevelRestartButton", canvas);
         gm.swipeAnimParent = Obj("SwipeAnim", canvas, null, false);
         gm.revive_NoThanks_Parent = Obj("RevivePanel", canvas, null, false);
+        Carries(gm.revive_NoThanks_Parent, "GameManager ClickReviveButton", "GameManager ClickNoThanks");
         Image reviveCd = Picture("ReviveCountdown", gm.revive_NoThanks_Parent);
         reviveCd.gameObject.AddComponent<ReviveButtonCD>().reviveCdImage = reviveCd;
         Label("ReviveText", gm.revive_NoThanks_Parent, "REVIVE?");
@@ -208,6 +220,7 @@ public static class Scene {
         gm.ouchFeedback = Label("OuchText", canvas).gameObject;
         gm.ouchFeedback.SetActive(false);
         gm.tapToContinueUI = Obj("TapToContinue", canvas, null, false);
+        Carries(gm.tapToContinueUI, "GameManager TapToContinue");
         Label("TapToContinueText", gm.tapToContinueUI, "TAP TO CONTINUE");
         gm.settingButtonImage = Picture("SettingsButton", canvas);
         gm.bonusStageUI = Obj("BonusStage", canvas, null, false);
@@ -301,8 +314,8 @@ public static class Scene {
         settings.mainCanvas = canvas;
         settings.settingsCanvas = Obj("SettingsCanvas").AddComponent<Canvas>();
         Label("SettingsText", settings.settingsCanvas.gameObject, "SETTINGS");
-        settings.privacyButton = Obj("PrivacyButton", settings.settingsCanvas.gameObject).AddComponent<Button>();
-        settings.hapticsButton = Obj("HapticsButton", settings.settingsCanvas.gameObject).AddComponent<Button>();
+        settings.privacyButton = Carries(Obj("PrivacyButton", settings.settingsCanvas.gameObject), "SettingsMenu Click_PrivacyButton");
+        settings.hapticsButton = Carries(Obj("HapticsButton", settings.settingsCanvas.gameObject), "SettingsMenu Click_HapticsButton");
         settings.hapticsButton.gameObject.AddComponent<Image>();
         settings.hapticSprite_Enabled = new Sprite { name = "HapticsOn" };
         settings.hapticSprite_Disabled = new Sprite { name = "HapticsOff" };
@@ -338,7 +351,7 @@ public static class Scene {
         shop.skinCounter = Label("SkinCounterText", shopCanvas);
         shop.popupWindow = Obj("Popup", shopCanvas, null, false);
         shop.buySkin_Button = Picture("BuySkinButton", shop.popupWindow);
-        shop.buySkin_Button.gameObject.AddComponent<Button>();
+        Carries(shop.buySkin_Button.gameObject, "SkinShop ClickUnlockSkin");
         shop.buySkin_Btn_CanUnlock = new Sprite { name = "CanUnlock" };
         shop.buySkin_Btn_CanNotUnlock = new Sprite { name = "CanNotUnlock" };
         shop.popup_SlotForSkin = Obj("PopupSlot", shop.popupWindow).transform;

@@ -76,6 +76,8 @@ public class JobTests : GameTest {
         Do("wait 3");
         Assert.Contains("OuchText", Screen);
         Assert.Null(Obj("RevivePanel"));
+        Do("press GameManager ClickReviveButton");
+        Assert.Contains("OuchText", Screen);
         Assert.Contains("TapToContinueText", Screen);
     }
 
@@ -121,6 +123,8 @@ public class MenuJobTests : GameTest {
         Do("press SkinShop ClickSkinButton 1");
         Assert.Contains("PopupPriceText: 5", Screen);
         Assert.False(Obj("BuySkinButton").GetComponent<UnityEngine.UI.Button>().interactable);
+        Do("press SkinShop ClickUnlockSkin");
+        Assert.Contains("SKINS 1/4", Screen);
         Do("press SkinShop ClickClosePopupButton", "press GameManager IncreaseCoins 7", "press SkinShop ClickSkinButton 1");
         Assert.True(Obj("BuySkinButton").GetComponent<UnityEngine.UI.Button>().interactable);
         Do("press SkinShop ClickUnlockSkin");
@@ -173,8 +177,9 @@ public class MenuJobTests : GameTest {
         Assert.DoesNotContain("ScoreText", Screen);
         Do("press GameManager Cheat_SlowMotion -0.5");
         Assert.Equal(0.5f, Time.timeScale);
-        Do("press GameManager Cheat_SlowMotion_Reset", "press GameManager Cheat_UnlockAllSkins", "wait 0.1");
-        Assert.Equal("SKINS 4/4", TextOf("SkinCounterText"));
+        Do("press GameManager Cheat_SlowMotion_Reset", "press GameManager Cheat_UnlockAllSkins", "press SkinShop Click_OpenSkinShop");
+        Assert.Contains("SKINS 4/4", Screen);
+        Assert.DoesNotContain("SettingsText", Screen);
         Do("press GameManager Cheat_RelockAllSkins", "wait 0.1");
         Assert.Equal("SKINS 1/4", TextOf("SkinCounterText"));
         Do("press GameManager Cheat_EraseProfile", "wait 0.1");
@@ -207,6 +212,8 @@ public class MenuJobTests : GameTest {
     public void ProgressIsKept() {
         Start();
         Do("press GameManager IncreaseCoins 12", "press GameManager UpdateScore 150", "press SettingsMenu Click_HapticsButton");
+        Assert.False(GameManager.hapticsDisabled);
+        Do("press SettingsMenu ClickOpenSettings", "press SettingsMenu Click_HapticsButton", "press SettingsMenu ClickCloseSettings");
         GameManager.skinStates[2] = "new";
         GameManager.currentSkinIndex = 2;
         Do("press GameManager CheatConfirmLevel", "wait 0.1");

@@ -49,13 +49,18 @@ public class RuleTests : GameTest {
         Do("wait 0.6");
         Assert.Contains("LevelText: LEVEL 2", Screen);
         Assert.DoesNotContain("OuchText", Screen);
+        Do("wait 0.5");
+        RunIntoBody();
+        Do("press GameManager ClickNoThanks", "wait 0.6");
+        Assert.Equal(new Vector3(0, 0.5f, 0), Head);
         Fresh();
         VoodooSauce.rewardedVideoAvailable = false;
         Start(1);
         RunIntoBody();
         Assert.Null(Obj("RevivePanel"));
-        Assert.Contains("TapToContinueText", Screen);
         Do("press GameManager ClickNoThanks", "wait 0.6");
+        Assert.NotEqual(new Vector3(0, 0.5f, 0), Head);
+        Do("press GameManager TapToContinue", "wait 0.6");
         Assert.DoesNotContain("OuchText", Screen);
         Assert.Equal(new Vector3(0, 0.5f, 0), Head);
     }

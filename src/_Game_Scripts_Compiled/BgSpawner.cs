@@ -1,5 +1,6 @@
 using UnityEngine;
 
-// Spawns the background decorations of a block; MazeBuilder and MazeBlock switch it on when BG art is used
+// A block's marker for background art, empty: no code of it came with the game, and its callers
+// (MazeBuilder, MazeBlock) only switch it on when BG art is used
 public class BgSpawner : MonoBehaviour {
 }

@@ -52,8 +52,7 @@ namespace UnityEngine {
 
         public static void Frame() {
             Time.Advance(FrameTime);
-            foreach (MonoBehaviour b in Live())
-                if (b.awoken && !b.started && b.isActiveAndEnabled) { b.started = true; Call(b, "Start"); }
+            StartScripts();
             if (Time.timeScale > 0) {
                 CallAll("FixedUpdate");
                 Physics.Step();
@@ -71,6 +70,12 @@ namespace UnityEngine {
                 pendingScene = -1;
                 LoadScene(scene);
             }
+        }
+
+        // Start for every awoken, active and enabled script that has not started yet
+        public static void StartScripts() {
+            foreach (MonoBehaviour b in Live())
+                if (b.awoken && !b.started && b.isActiveAndEnabled) { b.started = true; Call(b, "Start"); }
         }
 
         public static void Run(float seconds) {
