@@ -155,7 +155,7 @@ public class MenuJobTests : GameTest {
         Do("press SettingsMenu ClickCloseSettings");
         Assert.True(File.Exists(Path.Combine(dataDir, "playerInfo.dat")));
         Assert.True(Game.cam.enabled && Find<PlayerController>().enabled);
-        for (int i = 0; i < 10; i++) Do("press SettingsMenu ClickCheatButton");
+        for (int i = 0; i < 9; i++) Do("press SettingsMenu ClickCheatButton");
         Assert.Null(Obj("CheatMenu"));
         Do("press SettingsMenu ClickCheatButton");
         Assert.NotNull(Obj("CheatMenu"));
@@ -222,9 +222,15 @@ public class MenuJobTests : GameTest {
         Assert.True(GameManager.hapticsDisabled);
         Assert.Equal("new", GameManager.skinStates[2]);
         Assert.Equal("Playerball", Obj("Skin3").transform.parent.name);
-        using (FileStream f = File.Create(Path.Combine(dataDir, "playerInfo.dat")))
-            new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Serialize(f, new System.Collections.ArrayList { 1 });
-        Assert.Throws<System.Runtime.Serialization.SerializationException>(() => Game.Load());
+        foreach (object unexpected in new object[] { new System.Collections.ArrayList { 1 }, "text" }) {
+            using (FileStream f = File.Create(Path.Combine(dataDir, "playerInfo.dat")))
+                new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Serialize(f, unexpected);
+            Do("press GameManager Restart", "wait 0.1");
+            Assert.Contains("CoinsText: 0", Screen);
+            Do("press GameManager IncreaseCoins 3", "press SettingsMenu ClickOpenSettings", "press SettingsMenu ClickCloseSettings");
+            Do("press GameManager Restart", "wait 0.1");
+            Assert.Contains("CoinsText: 3", Screen);
+        }
     }
 
     [Fact]

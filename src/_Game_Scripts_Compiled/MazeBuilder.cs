@@ -195,11 +195,11 @@ public class MazeBuilder : MonoBehaviour {
 				if (mazeTilesArray.Length > 1) {
 					Debug.Log ("Using Fixed Cam");
 
-					if (tileZ_pos >= camRefPos.z) {
+					if (tileZ_pos >= camRefPos.z && _mazeBlockScript.spawnPosition != null) {
 						playerSpawnPos = _mazeBlockScript.spawnPosition.transform.position;
 					}
 
-				} else {
+				} else if (_mazeBlockScript.spawnPosition != null) {
 					playerSpawnPos = _mazeBlockScript.spawnPosition.transform.position;
 					Debug.Log ("Current Tile matches Players tile index - assigning spawn pos ");
 				}

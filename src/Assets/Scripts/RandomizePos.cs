@@ -60,7 +60,7 @@ public class RandomizePos : MonoBehaviour
 		float probaCheck = probaForEach;
 
 		for (int i = 0; i < listSize; i++) {
-			if (random < probaCheck) {
+			if (random < probaCheck || i == listSize - 1) {
 				transform.localPosition = fixedPositionsList [i];
 				return;
 			}

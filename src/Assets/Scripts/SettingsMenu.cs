@@ -124,7 +124,7 @@ public class SettingsMenu : MonoBehaviour {
     public void ClickCheatButton ()
 	{
 		cheatClickCount += 1;
-		if (cheatClickCount > clicksToCheat) {
+		if (cheatClickCount >= clicksToCheat) {
 
 			cheatsToDisplay.SetActive(true);
 			VoodooSauce.HideCrossPromo();

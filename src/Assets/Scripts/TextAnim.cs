@@ -33,7 +33,7 @@ public class TextAnim : MonoBehaviour
 		progress += Time.deltaTime;
 		if (progress > 0.4f)
 		{
-			transform.localScale -= (Vector3.one * Time.deltaTime * 2);
+			transform.localScale = Vector3.one * Mathf.Clamp01(transform.localScale.x - Time.deltaTime * 2);
 		}
 
 		if (progress >= 1f)

@@ -568,6 +568,7 @@ public class GameManager : MonoBehaviour {
         if (continuesLeft > 0 && VoodooSauce.IsRewardedVideoAvailable() == true) {
             revive_NoThanks_Parent.SetActive(true); // show buttons to ask if player wants to watch rewarded video
             StartCoroutine("RealGameOver", reviveCD_Duration);
+            Save();
         }
         else {
             //player already revived once or there's no ad available, just execute realGameOver right away
@@ -877,8 +878,17 @@ public class GameManager : MonoBehaviour {
             BinaryFormatter bf = new BinaryFormatter();
             bf.Binder = new PlayerDataBinder();
             FileStream file = File.Open(Application.persistentDataPath + "/playerInfo.dat", FileMode.Open);
-            PlayerData data = (PlayerData)bf.Deserialize(file);
-            file.Close();
+            PlayerData data;
+            try {
+                data = (PlayerData)bf.Deserialize(file);
+            }
+            catch (Exception e) when (e is SerializationException || e is InvalidCastException) {
+                Debug.Log("Save file refused: " + e.Message);
+                return;
+            }
+            finally {
+                file.Close();
+            }
 
             currentLevel = data.savedCurrentLevel;
             coins = data.savedCoins;
@@ -1080,6 +1090,7 @@ public class GameManager : MonoBehaviour {
         while (cam.fieldOfView < endZoomValue) {
             cam.fieldOfView += zoomAtEachStep;
             yield return new WaitForEndOfFrame();
+            loopCount2++;
             if (loopCount2 > 500) {
                 break;
             }
@@ -1100,6 +1111,7 @@ public class GameManager : MonoBehaviour {
         while (cam.fieldOfView < endZoomValue) {
             cam.fieldOfView += zoomAtEachStep;
             yield return new WaitForEndOfFrame();
+            loopCount2++;
             if (loopCount2 > 500) {
                 break;
             }
