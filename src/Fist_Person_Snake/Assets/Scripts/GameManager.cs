@@ -568,14 +568,13 @@ public class GameManager : MonoBehaviour {
         if (continuesLeft > 0 && VoodooSauce.IsRewardedVideoAvailable() == true) {
             revive_NoThanks_Parent.SetActive(true); // show buttons to ask if player wants to watch rewarded video
             StartCoroutine("RealGameOver", reviveCD_Duration);
-            Save();
         }
         else {
             //player already revived once or there's no ad available, just execute realGameOver right away
             Debug.Log(Time.time + " - TALDALIN >>  ADS >> Not Showing Revive Button (no rwd ad is available, or player already used revive once");
             StartCoroutine("RealGameOver", 0f);
-            Save();
         }
+        Save();
     }
 
     public void ClickNoThanks() {
