@@ -62,10 +62,10 @@ public class MazeBuilder : MonoBehaviour {
 			
 			// Choose which BG set to use
 			if (currentPlayingLevel > startChangingBGartAtLv) {
-				int tmp = Mathf.FloorToInt ((currentPlayingLevel - startChangingBGartAtLv) / changeBGSetEvery);
-				Debug.Log ("MAZE BUILDER >> tmp2 = " + tmp + " -- Change BG Set every : " + changeBGSetEvery );
-				currentBGSetIndex = tmp % changeBGSetEvery;
-				Debug.Log ("MAZE BUILDER >> Current BG Set = " + currentBGSetIndex + " -- tmp2 = " + tmp );
+				int bgSetChanges = Mathf.FloorToInt ((currentPlayingLevel - startChangingBGartAtLv) / changeBGSetEvery);
+				Debug.Log ("MAZE BUILDER >> BG set changes = " + bgSetChanges + " -- Change BG Set every : " + changeBGSetEvery );
+				currentBGSetIndex = bgSetChanges % changeBGSetEvery;
+				Debug.Log ("MAZE BUILDER >> Current BG Set = " + currentBGSetIndex + " -- BG set changes = " + bgSetChanges );
 			} else {
 				currentBGSetIndex = 0;
 			}
@@ -115,27 +115,27 @@ public class MazeBuilder : MonoBehaviour {
 
 				// spawn the right blocks
 				int blockTypeOnThisTile = currentPlaceholderTile.blockType;
-				var idleRef = GetComponent<Maze_BlocksMapping> ().blockIds [blockTypeOnThisTile];
-				int allMazesNum = idleRef.GetComponent<Maze_BlockContainer> ().blocksContained.Length;
-				int currentMazePool;
+				var blockContainerObj = GetComponent<Maze_BlocksMapping> ().blockIds [blockTypeOnThisTile];
+				int blocksContainedNum = blockContainerObj.GetComponent<Maze_BlockContainer> ().blocksContained.Length;
+				int currentBlockPool;
 
 				if ( GameManager.moreLevelPatterns ) {
 					if (currentPlayingLevel < 25) {
-						currentMazePool = allMazesNum - 1;
+						currentBlockPool = blocksContainedNum - 1;
 					} else {
-						currentMazePool = allMazesNum;
+						currentBlockPool = blocksContainedNum;
 					}
 				} else {
-					currentMazePool = allMazesNum - 1;
+					currentBlockPool = blocksContainedNum - 1;
 				}
 
 				// Always use the first block on the early levels
-				int randomMaze = 0;
+				int randomBlock = 0;
 				if (currentPlayingLevel > 9) {
-					randomMaze = Random.Range (0, currentMazePool);
+					randomBlock = Random.Range (0, currentBlockPool);
 				}
 
-				GameObject currentBlockBase = Instantiate (idleRef.GetComponent<Maze_BlockContainer> ().blocksContained [randomMaze], currentPlaceholderTile.transform.position, currentPlaceholderTile.transform.rotation);
+				GameObject currentBlockBase = Instantiate (blockContainerObj.GetComponent<Maze_BlockContainer> ().blocksContained [randomBlock], currentPlaceholderTile.transform.position, currentPlaceholderTile.transform.rotation);
 
 				// If any tile is wide, set maze to wide.
 				if (currentPlaceholderTile.isWideBlock == true) {
@@ -159,25 +159,25 @@ public class MazeBuilder : MonoBehaviour {
 					}
 
 					if ( _mazeBlockScript.bgNarrowIsland ) {
-						GameObject newGroundBase = Instantiate(BG_Ground_Narrow[currentBGSetIndex], currentPlaceholderTile.transform.position, Quaternion.identity ) as GameObject;
+						GameObject newGroundBase = Instantiate(BG_Ground_Narrow[currentBGSetIndex], currentPlaceholderTile.transform.position, Quaternion.identity );
 						int leftOrRight = Random.Range(-3, 4) * 3;
 						newGroundBase.transform.Translate (Vector3.right * leftOrRight);
 						waterPropertySetter.SetWaterRenderers( newGroundBase );
 
 					} else {
 
-						GameObject newGroundBase = Instantiate(BG_Ground_Wide[currentBGSetIndex], currentPlaceholderTile.transform.position, Quaternion.identity ) as GameObject;
+						GameObject newGroundBase = Instantiate(BG_Ground_Wide[currentBGSetIndex], currentPlaceholderTile.transform.position, Quaternion.identity );
 						waterPropertySetter.SetWaterRenderers( newGroundBase );
 					}
 
 					if (currentPlaceholderTile.isLowestBlock) {
-						GameObject newGroundBase = Instantiate(BG_Ground_End[currentBGSetIndex], currentPlaceholderTile.transform.position + new Vector3(0,0,-60), Quaternion.identity ) as GameObject;
+						GameObject newGroundBase = Instantiate(BG_Ground_End[currentBGSetIndex], currentPlaceholderTile.transform.position + new Vector3(0,0,-60), Quaternion.identity );
 						waterPropertySetter.SetWaterRenderers( newGroundBase );
 						EnableBGObjectSpawners( newGroundBase );
 					}
 
 					if (currentPlaceholderTile.isHighestBlock) {
-						GameObject newGroundBase = Instantiate(BG_Ground_End[currentBGSetIndex], currentPlaceholderTile.transform.position + new Vector3(0,0,+60), Quaternion.identity ) as GameObject;
+						GameObject newGroundBase = Instantiate(BG_Ground_End[currentBGSetIndex], currentPlaceholderTile.transform.position + new Vector3(0,0,+60), Quaternion.identity );
 						waterPropertySetter.SetWaterRenderers( newGroundBase );
 						EnableBGObjectSpawners( newGroundBase );
 					}
