@@ -222,7 +222,7 @@ public class Playerball : MonoBehaviour {
 
 		case "Checkpoint" :
 			other.gameObject.SetActive (false);
-			gameManager.GetComponent<GameManager> ().PassCheckpoint ();
+			gameManager.PassCheckpoint ();
 			break;
 
 		default: break;
@@ -238,10 +238,10 @@ public class Playerball : MonoBehaviour {
 		feedbackPosition = tailObject.transform.position + new Vector3 ( 0 , 20, 0);
         scoreFeedback3dText.transform.position = feedbackPosition;
 
-        var m = scoreFeedback3dText.GetComponentInChildren<SuperTextMesh>();
+        var textRef = scoreFeedback3dText.GetComponentInChildren<SuperTextMesh>();
 
         string nearTailText = NearTailText ();
-        m.text = nearTailText + "\n+ " + 100;
+        textRef.text = nearTailText + "\n+ " + 100;
 
 		alreadyPassedNearTail = true;
 
