@@ -563,7 +563,7 @@ public class GameManager : MonoBehaviour {
         playerController.ToggleCollision(false);
         swipeInputReceiver.SetActive(false);
         GameAnalytics.NewProgressionEvent(GAProgressionStatus.Fail, levelID);
-        VoodooSauce.OnGameFinished(false, (float)score);
+        VoodooSauce.OnGameFinished(false, score);
 
         if (continuesLeft > 0 && VoodooSauce.IsRewardedVideoAvailable() == true) {
             revive_NoThanks_Parent.SetActive(true); // show buttons to ask if player wants to watch rewarded video
@@ -715,7 +715,7 @@ public class GameManager : MonoBehaviour {
         StartCoroutine(SimpleEndSequence(congratsText, bigConfettiExplo));
         Debug.Log("LEVEL COMPLETE - Current Level = " + currentLevel);
 
-        VoodooSauce.OnGameFinished(true, (float)score);
+        VoodooSauce.OnGameFinished(true, score);
     }
 
     public IEnumerator SimpleEndSequence(string message, bool bigConfetti) {
@@ -724,7 +724,7 @@ public class GameManager : MonoBehaviour {
 
         Vector3 explosionPos = playerBall.transform.position + new Vector3(0, -5, 0);
         Quaternion explosionRot = confettiExplosion.transform.rotation;
-        ParticleSystem confettiExploObj = new ParticleSystem();
+        ParticleSystem confettiExploObj;
         if (bigConfetti == true) {
             confettiExploObj = Instantiate(confettiExplo_Big, explosionPos, explosionRot);
         }
@@ -816,7 +816,7 @@ public class GameManager : MonoBehaviour {
         }
         GameObject obj = new GameObject();
         obj.AddComponent(Type.GetType("ScoreKeeper"));
-        obj.gameObject.tag = "ScoreKeeper";
+        obj.tag = "ScoreKeeper";
         obj.GetComponent<ScoreKeeper>().SetScore(score);
         if (currentSubLevel < subLevelsPerLevel) {
             currentSubLevel++;
@@ -850,7 +850,7 @@ public class GameManager : MonoBehaviour {
     }
 
     public void QuickRestart() {
-        VoodooSauce.OnGameFinished(false, (float)score);
+        VoodooSauce.OnGameFinished(false, score);
 
 
         StartCoroutine(FadeToBlack());
@@ -1083,14 +1083,14 @@ public class GameManager : MonoBehaviour {
         float endZoomValue = cam.fieldOfView + zoomAddedValue;
         float loopCount = zoomDur / Time.deltaTime;
         float zoomAtEachStep = zoomAddedValue / loopCount;
-        int loopCount2 = 0;
+        int loopsDone = 0;
 
 
         while (cam.fieldOfView < endZoomValue) {
             cam.fieldOfView += zoomAtEachStep;
             yield return new WaitForEndOfFrame();
-            loopCount2++;
-            if (loopCount2 > 500) {
+            loopsDone++;
+            if (loopsDone > 500) {
                 break;
             }
         }
@@ -1104,14 +1104,14 @@ public class GameManager : MonoBehaviour {
         float endZoomValue = cam.fieldOfView + zoomAddedValue;
         float loopCount = zoomDur / Time.deltaTime;
         float zoomAtEachStep = zoomAddedValue / loopCount;
-        int loopCount2 = 0;
+        int loopsDone = 0;
 
 
         while (cam.fieldOfView < endZoomValue) {
             cam.fieldOfView += zoomAtEachStep;
             yield return new WaitForEndOfFrame();
-            loopCount2++;
-            if (loopCount2 > 500) {
+            loopsDone++;
+            if (loopsDone > 500) {
                 break;
             }
         }
