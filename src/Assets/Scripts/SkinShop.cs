@@ -304,7 +304,7 @@ public class SkinShop : MonoBehaviour
 
         Instantiate(currentModel,
             popup_SlotForSkin.position,
-            currentModel.transform.rotation, popup_SlotForSkin).transform.Rotate(new Vector3(0f, 0f, 30f)); ;
+            currentModel.transform.rotation, popup_SlotForSkin).transform.Rotate(new Vector3(0f, 0f, 30f));
 
 
         string stringToParse = skinUnlocks[clickedSkinIndex];
@@ -374,10 +374,8 @@ public class SkinShop : MonoBehaviour
 
             case "coins":
 
-                int priceNumberToDisplay = numberToAssess;
-
                 popupGoalText.text = "";
-                popupPriceText.text = priceNumberToDisplay + "";
+                popupPriceText.text = numberToAssess + "";
                 popupCoinIcon.SetActive(true);
                 popupProgressParent.SetActive(false);
                 break;
@@ -522,7 +520,7 @@ public class SkinShop : MonoBehaviour
                     }
                     else
                     {
-                        currentProgress = (float)worldCountIfAllSubLevelsFilled / (float)subLevelsInWorld * .9f;
+                        currentProgress = (float)worldCountIfAllSubLevelsFilled / subLevelsInWorld * .9f;
                     }
 
                 }
@@ -531,8 +529,7 @@ public class SkinShop : MonoBehaviour
 
 
             case "coins":
-                int coinToCheck = numberToAssess;
-                if (GameManager.coins >= coinToCheck)
+                if (GameManager.coins >= numberToAssess)
                 {
                     currentProgress = 1f;
                 }
@@ -685,7 +682,7 @@ public class SkinShop : MonoBehaviour
                 done = true;
             }
 
-            uiToBounce.transform.localScale = Vector3.Lerp(initSize, Vector3.one, percent);
+            uiToBounce.localScale = Vector3.Lerp(initSize, Vector3.one, percent);
 
             currentTime += Time.deltaTime;
             //Yield to the next frame
