@@ -28,7 +28,7 @@ public class PelletPlacer : MonoBehaviour {
 
 		totalPellets = 0;
 		Transform waypointParent = new GameObject("Waypoints").transform;
-		waypointParent.transform.position = new Vector3 (0, 0, 0);
+		waypointParent.position = new Vector3 (0, 0, 0);
 
 		bridgeThresholdHeight = 4.0f;
 

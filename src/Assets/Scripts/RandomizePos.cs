@@ -53,7 +53,7 @@ public class RandomizePos : MonoBehaviour
 	public void RandomizeFixedPositions() 
 	{
 
-		float listSize = (float)fixedPositionsList.Length;
+		float listSize = fixedPositionsList.Length;
 		float probaForEach = 1f / listSize;
 		float random = Random.value;
 
